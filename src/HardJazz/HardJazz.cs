@@ -4,6 +4,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 
+[assembly: MelonInfo(typeof(HardJazz.HardJazzClass), "HardRave", "1.0.0", "HardJazz")]
+
 namespace HardJazz
 {
     public class HardJazzClass : MelonMod
