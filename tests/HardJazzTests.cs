@@ -60,11 +60,13 @@ public class HardJazzTests
     public void JKeyNormalThenIntense()
     {
         var log = new StringWriter();
+        var stdout = Console.Out;
         Console.SetOut(log);
         mod.FixedFrames(1, KeyCode.J);
         Assert.Equal(2.5f, sun.intensity);
         Assert.Equal(0.05f, mod.WaitTime);
         mod.FixedFrames(1, KeyCode.J);
+        Console.SetOut(stdout);
         Assert.Equal(0.015f, mod.WaitTime);
         Assert.EndsWith("normal modifier enabled!\nHardRave intense modifier enabled!\n", log.ToString());
     }
