@@ -44,6 +44,7 @@ public class HardJazzTests
         Assert.Equal(80f, RenderSettings.fogEndDistance);
         VrMenu.Press("Activate");
         Assert.False(mod.RaveActive);
+        Assert.Equal(1f, sun.intensity);
     }
 
     [Fact]

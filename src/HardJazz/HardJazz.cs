@@ -24,7 +24,7 @@ namespace HardJazz
                         continue;
                     }
                     l.color = PinkColor;
-                    l.intensity *= 2.5f;
+                    l.intensity *= RaveActive ? 2.5f : 1 / 2.5f;
                 }
                 RenderSettings.ambientGroundColor = PurpleColor;
                 RenderSettings.ambientEquatorColor = PinkColor;
