@@ -1,6 +1,5 @@
 using BulletMenuVR;
 using MelonLoader;
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -13,7 +12,7 @@ namespace HardJazz
         public override void OnApplicationStart()
         {
             VrMenuPageBuilder builder = VrMenuPageBuilder.Builder();
-            builder.AddButton(new VrMenuButton("Activate", new Action(() =>
+            builder.AddButton(new VrMenuButton("Activate", () =>
             {
                 RaveActive = !RaveActive;
                 Light[] FindAllLights = (Light[])UnityEngine.Object.FindObjectsOfType(typeof(Light));
@@ -34,20 +33,20 @@ namespace HardJazz
                 RenderSettings.fogStartDistance = 30;
                 RenderSettings.fogEndDistance = 80;
                 RenderSettings.fogMode = FogMode.ExponentialSquared;
-            })));
-            builder.AddButton(new VrMenuButton("1x Speed", new Action(() =>
+            }));
+            builder.AddButton(new VrMenuButton("1x Speed", () =>
             {
                 WaitTime = 0.05f;
-            })));
-            builder.AddButton(new VrMenuButton("2x Speed", new Action(() =>
+            }));
+            builder.AddButton(new VrMenuButton("2x Speed", () =>
             {
                 WaitTime = 0.015f;
-            })));
+            }));
             VrMenuPage HardRavePage = builder.Build();
-            VrMenu.RegisterMainButton(new VrMenuButton("HardRave", new Action(() =>
+            VrMenu.RegisterMainButton(new VrMenuButton("HardRave", () =>
             {
                 HardRavePage.Open();
-            })));
+            }));
         }
         public override void OnSceneWasLoaded(int buildIndex, string sceneName)
         {
